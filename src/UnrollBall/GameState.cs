@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnrollBall.Bravivio;
+
+namespace UnrollBall
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class GameState
+    {
+
+    }
+}
