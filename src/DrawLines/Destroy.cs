@@ -1,9 +1,5 @@
 using UnityEngine;
-using DG.Tweening; 
 using UnityEngine.UI;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-using DG.Tweening.Core.Easing;
 
 
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using popStar.Config;
+using static popStar.Config;
 namespace DrawLines
 {
     public class EscapeEvent : MonoBehaviour

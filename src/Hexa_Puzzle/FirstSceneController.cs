@@ -142,6 +142,16 @@ namespace Hexa_Puzzle
 				// matches.
 				string dateNow = System.DateTime.Now.ToString ("yyyyMMdd");
 				string FirstRegisterDate = PlayerPrefs.GetString ("FirstRegisterDate");
+				// ButtonOnline counts from these: the clock time of this start, and once a day a
+				// cleared online time with all three rewards claimable again.
+				PlayerPrefs.SetString ("OnlineTime", System.DateTime.Now.ToString ("HH:mm:ss"));
+				if (PlayerPrefs.GetString ("OnlineDate") != dateNow) {
+					PlayerPrefs.SetString ("OnlineDate", dateNow);
+					PlayerPrefs.SetString ("saveOnlineTime", "00:00:00");
+					PlayerPrefs.SetInt ("reward1", 1);
+					PlayerPrefs.SetInt ("reward2", 1);
+					PlayerPrefs.SetInt ("reward3", 1);
+				}
 
 				popStar.Config.SharedConfig.LoadAll ();
 				if ((AdNextDay == "1" && string.Compare (dateNow, FirstRegisterDate) == 0) && (popStar.Config.SharedConfig.ChannelString == "huawei" || popStar.Config.SharedConfig.ChannelString == "jinli")) {

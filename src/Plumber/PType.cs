@@ -1,7 +1,4 @@
-using UnityEngine.Purchasing;
 using UnityEngine;
-using UnityEngine.Purchasing.Extension;
-using ZKWCryptoPlayerPrefs;
 
 namespace Plumber
 {

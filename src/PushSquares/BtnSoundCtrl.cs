@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using DG.Tweening;
 
 
 namespace PushSquares

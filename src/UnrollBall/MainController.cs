@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnrollBall.Bravivio;
-using DG.Tweening;
 using System;
 using System.Security.Cryptography;
 using UnrollBall;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnrollBall.Bravivio;
-using DG.Tweening;
 
 namespace UnrollBall
 {

@@ -1,0 +1,12 @@
+// Stand-in for the ad SDK wrapper: records banner and interstitial calls; shows nothing.
+using System.Collections.Generic;
+
+public static class AdsManager
+{
+    /// <summary>Whether ads may be shown in this region.</summary>
+    public static bool ShowAds = true;
+    public static readonly List<string> Calls = new List<string>();
+    static AdsManager() { UnityEngine.Host.resetActions += () => { Calls.Clear(); ShowAds = true; }; }
+
+    public static void DestoryBanner() { Calls.Add("DestoryBanner"); }
+}

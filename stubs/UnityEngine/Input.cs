@@ -1,0 +1,57 @@
+// Stand-in for Unity's Input: the host presses keys, moves and presses the mouse, and lays
+// touches; each press is "down" for the next frame only, "held" until released.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), pendingDown = new HashSet<KeyCode>();
+        static bool mouseHeld, mouseDown, pendingMouseDown;
+        static readonly List<Touch> touches = new List<Touch>();
+
+        public static Vector3 mousePosition { get; private set; }
+        public static int touchCount { get { return touches.Count; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+
+        // ---- host surface
+
+        /// <summary>Presses a key: down in the next frame, held until ReleaseKey.</summary>
+        public static void PressKey(KeyCode key) { pendingDown.Add(key); held.Add(key); }
+        public static void ReleaseKey(KeyCode key) { held.Remove(key); }
+        /// <summary>Moves the mouse; with pressed, presses (down next frame) or releases the button.</summary>
+        public static void SetMouse(Vector3 position, bool pressed)
+        {
+            mousePosition = position;
+            if (pressed && !mouseHeld) pendingMouseDown = true;
+            mouseHeld = pressed;
+        }
+        /// <summary>Replaces the touches the next frames see.</summary>
+        public static void SetTouches(params Touch[] t) { touches.Clear(); touches.AddRange(t); }
+
+        internal static void BeginFrame()
+        {
+            down.Clear(); down.UnionWith(pendingDown); pendingDown.Clear();
+            mouseDown = pendingMouseDown; pendingMouseDown = false;
+        }
+        internal static void EndFrame() { }
+        internal static void Reset()
+        {
+            held.Clear(); down.Clear(); pendingDown.Clear(); touches.Clear();
+            mouseHeld = mouseDown = pendingMouseDown = false; mousePosition = Vector3.zero;
+        }
+    }
+}

@@ -1,0 +1,161 @@
+// Stand-in for Unity's Resources and SceneManager. Assets come from the Resources folder beside
+// the program: prefabs as plain text layouts (NAME.prefab), data and ScriptableObject assets as
+// JSON (NAME.json), art (sprites, clips, textures) as blank placeholders by name. Build indices
+// come from Resources/scenes.txt, one scene path a line.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        public static string Folder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var dir = Path.Combine(Folder, path);
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct().OrderBy(n => n, StringComparer.Ordinal)
+                .Select(n => Load<T>(path + "/" + n)).Where(o => o != null).ToArray();
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            var key = path + "|" + type.FullName;
+            if (cache.TryGetValue(key, out var hit)) return hit;
+            var file = Path.Combine(Folder, path);
+            Object result = null;
+            if (File.Exists(file + ".prefab"))
+            {
+                var go = Prefab.Read(file + ".prefab");
+                result = type == typeof(Object) || type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+            }
+            else if (File.Exists(file + ".json"))
+            {
+                result = (Object)JsonConvert.DeserializeObject(File.ReadAllText(file + ".json"), type, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+            }
+            else if (typeof(Sprite).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type))
+            {
+                result = (Object)Activator.CreateInstance(type);
+            }
+            if (result != null) { result.name = Path.GetFileName(path); cache[key] = result; }
+            return result;
+        }
+    }
+
+    /// <summary>
+    /// Reads a plain text prefab: one object a line, two spaces of indentation a level of children,
+    /// and after the name a colon with the component type names, comma-separated. A name written
+    /// "-Name" starts inactive; "#tag" after the name sets its tag.
+    /// </summary>
+    static class Prefab
+    {
+        internal static GameObject Read(string file)
+        {
+            var stack = new List<GameObject>();
+            GameObject root = null;
+            Host.loadingAsset = true;
+            try
+            {
+                foreach (var raw in File.ReadAllLines(file))
+                {
+                    if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("//")) continue;
+                    int depth = (raw.Length - raw.TrimStart().Length) / 2;
+                    var parts = raw.Trim().Split(':', 2);
+                    var head = parts[0].Trim().Split('#');
+                    var name = head[0].Trim();
+                    var go = new GameObject(name.TrimStart('-'));
+                    go.active = !name.StartsWith("-");
+                    if (head.Length > 1) go.tag = head[1].Trim();
+                    if (parts.Length > 1)
+                        foreach (var t in parts[1].Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+                            go.AddComponent(FindType(t));
+                    while (stack.Count > depth) stack.RemoveAt(stack.Count - 1);
+                    if (stack.Count > 0) { go.transform.parentRef = stack[^1].transform; stack[^1].transform.children.Add(go.transform); }
+                    else root = go;
+                    stack.Add(go);
+                }
+            }
+            finally { Host.loadingAsset = false; }
+            return root;
+        }
+
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        internal static Type FindType(string name)
+        {
+            if (types.TryGetValue(name, out var t)) return t;
+            var all = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
+                .Where(x => typeof(Component).IsAssignableFrom(x) && (x.FullName == name || x.Name == name)).ToList();
+            t = all.FirstOrDefault(x => x.FullName == name) ?? all.FirstOrDefault();
+            return types[name] = t ?? throw new ArgumentException("No component type " + name);
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public string path { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        static Scene active = new Scene { name = "", path = "", buildIndex = -1 };
+        static (Scene scene, AsyncOperation op)? pending;
+        static List<string> list;
+
+        static List<string> BuildList
+        {
+            get
+            {
+                var file = Path.Combine(Resources.Folder, "scenes.txt");
+                return list ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToList() : new List<string>();
+            }
+        }
+
+        internal static void Reset() { active = new Scene { name = "", path = "", buildIndex = -1 }; pending = null; }
+
+        static Scene Resolve(string name)
+        {
+            int i = BuildList.FindIndex(p => string.Equals(p, name, StringComparison.OrdinalIgnoreCase));
+            if (i < 0) i = BuildList.FindIndex(p => string.Equals(p.Split('/').Last(), name, StringComparison.OrdinalIgnoreCase));
+            if (i < 0) throw new ArgumentException("Scene '" + name + "' is not in the build list (Resources/scenes.txt)");
+            return At(i);
+        }
+        static Scene At(int i) { return new Scene { name = BuildList[i].Split('/').Last(), path = BuildList[i], buildIndex = i }; }
+
+        public static Scene GetActiveScene() { return active; }
+        public static int sceneCountInBuildSettings { get { return BuildList.Count; } }
+
+        /// <summary>Loads at the start of the next frame, as Unity does.</summary>
+        public static void LoadScene(string name) { pending = (Resolve(name), new AsyncOperation()); }
+        public static void LoadScene(int buildIndex) { pending = (At(buildIndex), new AsyncOperation()); }
+        public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return pending.Value.op; }
+        public static AsyncOperation LoadSceneAsync(int buildIndex) { LoadScene(buildIndex); return pending.Value.op; }
+
+        /// <summary>Opens a scene at once: the host's way to start one.</summary>
+        public static void Open(string name) { pending = (Resolve(name), new AsyncOperation()); RunPendingLoad(); }
+
+        internal static void RunPendingLoad()
+        {
+            if (pending == null) return;
+            var (scene, op) = pending.Value;
+            pending = null;
+            foreach (var go in Host.objects.Where(o => o.transform.parent == null && !o.dontDestroy).ToList()) Host.DestroyNow(go);
+            active = scene;
+            if (Host.Scenes.TryGetValue(scene.name, out var build) || Host.Scenes.TryGetValue(scene.path, out build)) build();
+            op.isDone = true;
+            foreach (var b in Host.behaviours.ToList())
+                if (b && b.gameObject.activeInHierarchy && b.enabled) Host.Send(b, "OnLevelWasLoaded", scene.buildIndex);
+        }
+    }
+}

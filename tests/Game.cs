@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Brings the stand-in and the game's static state back to a new install.</summary>
+static class Game
+{
+    public static void Reset()
+    {
+        Host.Reset();
+        popStar.Config.SharedConfig = new popStar.Config();
+        Hexa_Puzzle.FirstSceneController.started = false;
+        ButtonOnline.times = new TimeSpan(0, 5, 0);
+    }
+
+    /// <summary>A fresh install opening the hub scene and running its first frame.</summary>
+    public static void OpenHub(string identifier = "com.hub.game", SystemLanguage language = SystemLanguage.ChineseSimplified, Action saved = null)
+    {
+        Reset();
+        saved?.Invoke();
+        Host.Identifier = identifier;
+        Host.Language = language;
+        Host.Scenes["Home"] = HubScene.Build;
+        SceneManager.Open("Home");
+        Host.Step();
+    }
+
+    public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+}
