@@ -142,10 +142,10 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return pending.Value.op; }
         public static AsyncOperation LoadSceneAsync(int buildIndex) { LoadScene(buildIndex); return pending.Value.op; }
 
-        /// <summary>Opens a scene at once: the host's way to start one.</summary>
-        public static void Open(string name) { pending = (Resolve(name), new AsyncOperation()); RunPendingLoad(); }
+        /// <summary>Opens a scene at once, as the app's first scene (no OnLevelWasLoaded): the host's way to start one.</summary>
+        public static void Open(string name) { pending = (Resolve(name), new AsyncOperation()); RunPendingLoad(false); }
 
-        internal static void RunPendingLoad()
+        internal static void RunPendingLoad(bool announce = true)
         {
             if (pending == null) return;
             var (scene, op) = pending.Value;
@@ -154,8 +154,9 @@ namespace UnityEngine.SceneManagement
             active = scene;
             if (Host.Scenes.TryGetValue(scene.name, out var build) || Host.Scenes.TryGetValue(scene.path, out build)) build();
             op.isDone = true;
-            foreach (var b in Host.behaviours.ToList())
-                if (b && b.gameObject.activeInHierarchy && b.enabled) Host.Send(b, "OnLevelWasLoaded", scene.buildIndex);
+            if (announce)
+                foreach (var b in Host.behaviours.ToList())
+                    if (b && b.gameObject.activeInHierarchy && b.enabled) Host.Send(b, "OnLevelWasLoaded", scene.buildIndex);
         }
     }
 }
