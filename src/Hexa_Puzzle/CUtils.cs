@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Hexa_Puzzle
 {
@@ -15,6 +16,15 @@ namespace Hexa_Puzzle
         public static void SetInitGame()
         {
             PlayerPrefs.SetInt("game_initialized", 1);
+        }
+
+        /// <summary>
+        /// Loads a scene by build index (5 the level choice, 6 the play scene "Main"). The fade
+        /// flag changes nothing here: the scene switches at once.
+        /// </summary>
+        public static void LoadScene(int sceneIndex, bool useScreenFader)
+        {
+            SceneManager.LoadScene(sceneIndex);
         }
     }
 }

@@ -52,13 +52,16 @@ namespace UnityEngine
     /// <summary>
     /// Reads a plain text prefab: one object a line, two spaces of indentation a level of children,
     /// and after the name a colon with the component type names, comma-separated. A name written
-    /// "-Name" starts inactive; "#tag" after the name sets its tag.
+    /// "-Name" starts inactive; "#tag" after the name sets its tag. A line ".field = value" under an
+    /// object sets that field of its first component that has it: a path of child names for an
+    /// object or component reference (empty for the object itself), else a JSON value.
     /// </summary>
     static class Prefab
     {
         internal static GameObject Read(string file)
         {
             var stack = new List<GameObject>();
+            var fields = new List<(GameObject owner, string field, string value)>();
             GameObject root = null;
             Host.loadingAsset = true;
             try
@@ -67,6 +70,12 @@ namespace UnityEngine
                 {
                     if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("//")) continue;
                     int depth = (raw.Length - raw.TrimStart().Length) / 2;
+                    if (raw.Trim().StartsWith("."))
+                    {
+                        var kv = raw.Trim().Substring(1).Split('=', 2);
+                        fields.Add((stack[depth - 1], kv[0].Trim(), kv[1].Trim()));
+                        continue;
+                    }
                     var parts = raw.Trim().Split(':', 2);
                     var head = parts[0].Trim().Split('#');
                     var name = head[0].Trim();
@@ -81,9 +90,27 @@ namespace UnityEngine
                     else root = go;
                     stack.Add(go);
                 }
+                foreach (var (owner, field, value) in fields) SetField(owner, field, value);
             }
             finally { Host.loadingAsset = false; }
             return root;
+        }
+
+        static void SetField(GameObject owner, string name, string value)
+        {
+            foreach (var c in owner.components)
+            {
+                var f = c.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                if (f == null) continue;
+                if (typeof(Object).IsAssignableFrom(f.FieldType))
+                {
+                    var target = value.Length == 0 ? owner.transform : owner.transform.Find(value);
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? target.gameObject : (object)target.gameObject.GetComponent(f.FieldType));
+                }
+                else f.SetValue(c, JsonConvert.DeserializeObject(value, f.FieldType));
+                return;
+            }
+            throw new ArgumentException("No field " + name + " on " + owner.name);
         }
 
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
