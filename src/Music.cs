@@ -14,6 +14,11 @@ public class Music : MonoBehaviour
         audioSource = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
     }
 
+    public void Play()
+    {
+        audioSource.Play();
+    }
+
     public void Stop()
     {
         audioSource.Stop();

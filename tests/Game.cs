@@ -20,9 +20,9 @@ static class Game
     public static void OpenHub(string identifier = "com.hub.game", SystemLanguage language = SystemLanguage.ChineseSimplified, Action saved = null)
     {
         Reset();
-        saved?.Invoke();
         Host.Identifier = identifier;
         Host.Language = language;
+        saved?.Invoke();
         Host.Scenes["Home"] = HubScene.Build;
         SceneManager.Open("Home");
         Host.Step();

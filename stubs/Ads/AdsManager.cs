@@ -9,4 +9,5 @@ public static class AdsManager
     static AdsManager() { UnityEngine.Host.resetActions += () => { Calls.Clear(); ShowAds = true; }; }
 
     public static void DestoryBanner() { Calls.Add("DestoryBanner"); }
+    public static void InitBanner() { Calls.Add("InitBanner"); }
 }
