@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,6 +15,9 @@ static class Game
         popStar.Config.SharedConfig = new popStar.Config();
         Hexa_Puzzle.FirstSceneController.started = false;
         ButtonOnline.times = new TimeSpan(0, 5, 0);
+        // A panel left open when a test ends never got OnExit: drop its static subscriptions.
+        typeof(Sudoku.GridItem).GetField("GridItemOnClick", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(Sudoku.CandidateNumberItem).GetField("CandidateNumberItemOnClick", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
 
     /// <summary>A fresh install opening the hub scene and running its first frame.</summary>

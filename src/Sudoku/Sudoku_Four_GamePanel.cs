@@ -118,9 +118,8 @@ namespace Sudoku
 
         public override void OnPause()
         {
-            // When canvasGroup is null this line does not assign it, and the next line throws.
             if (canvasGroup == null)
-                canvasGroup.GetComponent<CanvasGroup>();
+                canvasGroup = GetComponent<CanvasGroup>();
             canvasGroup.blocksRaycasts = false;
             canvasGroup.alpha = 1f;
         }
@@ -277,6 +276,7 @@ namespace Sudoku
             for (int i = 0; i < gridItemList.Count; ++i)
             {
                 gridItemList[i].SetGridTopicValue(currentLevel.Topic[i]);
+                gridItemList[i].SetGridSolutionValue(currentLevel.Solution[i]);
             }
 
             //显示当前关卡ID
@@ -298,16 +298,16 @@ namespace Sudoku
 
         private Button prompt_btn;
         /// <summary>
-        /// Hides the hint button's own image and shows its first child image, the used/unavailable
-        /// state.
+        /// Shows the hint button's own image and hides its first child image, the used state, so
+        /// the hint can be used once in this level.
         /// </summary>
         private void InitPrompt_btn()
         {
 
-            prompt_btn.enabled = false;
-            prompt_btn.GetComponent<Image>().enabled = false;
+            prompt_btn.enabled = true;
+            prompt_btn.GetComponent<Image>().enabled = true;
 
-            prompt_btn.transform.GetChild(0).GetComponent<Image>().enabled = true;
+            prompt_btn.transform.GetChild(0).GetComponent<Image>().enabled = false;
         }
 
         //格子物体单击事件

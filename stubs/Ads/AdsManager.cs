@@ -10,4 +10,6 @@ public static class AdsManager
 
     public static void DestoryBanner() { Calls.Add("DestoryBanner"); }
     public static void InitBanner() { Calls.Add("InitBanner"); }
+    public static void InitIntl() { Calls.Add("InitIntl"); }
+    public static void SHowIntl(string placement) { Calls.Add("SHowIntl " + placement); }
 }

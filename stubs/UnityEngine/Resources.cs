@@ -10,6 +10,12 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
+    /// <summary>A text or JSON file under Resources, read whole.</summary>
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -35,6 +41,10 @@ namespace UnityEngine
             {
                 var go = Prefab.Read(file + ".prefab");
                 result = type == typeof(Object) || type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+            }
+            else if (type == typeof(TextAsset) && (File.Exists(file + ".json") || File.Exists(file + ".txt")))
+            {
+                result = new TextAsset { text = File.ReadAllText(File.Exists(file + ".json") ? file + ".json" : file + ".txt") };
             }
             else if (File.Exists(file + ".json"))
             {
