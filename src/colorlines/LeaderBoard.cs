@@ -271,7 +271,7 @@ namespace colorlines
 						}
 						clickCleared = false;
 						int modePref = PlayerPrefs.GetInt("mode");
-						PlayerPrefs.SetInt("mode",modePref == 1 ? 2 : 1);
+						PlayerPrefs.SetInt("mode",modePref == 2 ? 1 : 2);
 						// Target x comes from the previous mode: leaving mode 2 moves the slider
 						// to -0.29, otherwise to 1.26. The same 1.26 position is used in Start for
 						// crazy mode.
@@ -316,9 +316,9 @@ namespace colorlines
 				lastYPos = pos.y;
 				isTouchDraging = true;
 			}
-			//Deceleration check
+			//Deceleration check: the offset is in world units, 100 pixels each
 			if (tableOffset != 0) {
-				lastXPos = pos.x - tableOffset;
+				lastXPos = pos.x - tableOffset * 100f;
 			}
 		}
 		

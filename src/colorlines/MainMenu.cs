@@ -42,8 +42,10 @@ namespace colorlines
 			}
 
 			GameObject o = GameObject.Find ("PlayerName");
+			playerNameText = o.GetComponent<InputField> ();
 			InputField.SubmitEvent se=new InputField.SubmitEvent();
 			se.AddListener (PlayerNameChanged);
+			playerNameText.onEndEdit = se;
 
 
 		}

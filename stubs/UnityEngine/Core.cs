@@ -180,7 +180,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get; internal set; }
+        /// <summary>The first enabled camera tagged "MainCamera".</summary>
+        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
         public float orthographicSize = 5;
         public bool orthographic = true;
         public Color backgroundColor;
@@ -194,12 +195,6 @@ namespace UnityEngine
             float unitsPerPixel = orthographicSize * 2 / Screen.height;
             var c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unitsPerPixel, c.y + (p.y - Screen.height / 2f) * unitsPerPixel, p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            float pixelsPerUnit = Screen.height / (orthographicSize * 2);
-            var c = transform.position;
-            return new Vector3((w.x - c.x) * pixelsPerUnit + Screen.width / 2f, (w.y - c.y) * pixelsPerUnit + Screen.height / 2f, w.z);
         }
     }
 

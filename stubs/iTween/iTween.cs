@@ -26,6 +26,12 @@ public class iTween : MonoBehaviour
         tween.from = tween.isLocal ? target.transform.localPosition : target.transform.position;
     }
 
+    /// <summary>Slides the object's world position to the point over the time.</summary>
+    public static void MoveTo(GameObject target, Vector3 position, float time)
+    {
+        MoveTo(target, Hash("position", position, "time", time));
+    }
+
     void Update()
     {
         elapsed += Time.deltaTime;
