@@ -117,7 +117,7 @@ namespace PushSquares
 
 		public void BtnRateYes()
 		{
-			OnBtnRateLater?.Invoke();
+			OnBtnRateYes?.Invoke();
 		}
 
 

@@ -28,6 +28,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>With a zero direction: the last-made live box collider under the point, or no hit.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             var hit = Object.FindObjectsOfType<BoxCollider2D>().LastOrDefault(c => c.Contains(origin));

@@ -48,7 +48,7 @@ namespace UnityEngine
             }
             else if (File.Exists(file + ".json"))
             {
-                result = (Object)JsonConvert.DeserializeObject(File.ReadAllText(file + ".json"), type, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+                result = (Object)JsonConvert.DeserializeObject(File.ReadAllText(file + ".json"), type, UnityJson.Settings);
             }
             else if (typeof(Sprite).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type))
             {
@@ -56,6 +56,49 @@ namespace UnityEngine
             }
             if (result != null) { result.name = Path.GetFileName(path); cache[key] = result; }
             return result;
+        }
+    }
+
+    /// <summary>
+    /// Unity's serialization rules for JSON assets: the fields that are public or [SerializeField]
+    /// (not properties); a reference to an asset (a sprite, a prefab) is written as its Resources path.
+    /// </summary>
+    static class UnityJson
+    {
+        internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+            ContractResolver = new FieldResolver(),
+            Converters = { new AssetReference() },
+        };
+
+        class FieldResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override List<System.Reflection.MemberInfo> GetSerializableMembers(Type type)
+            {
+                var members = new List<System.Reflection.MemberInfo>();
+                for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized) members.Add(f);
+                return members;
+            }
+
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var property = base.CreateProperty(member, memberSerialization);
+                property.Readable = property.Writable = true;
+                return property;
+            }
+        }
+
+        class AssetReference : JsonConverter
+        {
+            public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t); }
+            public override object ReadJson(JsonReader reader, Type t, object existing, JsonSerializer serializer)
+            {
+                return reader.Value is string path ? Resources.Load(path, t) : null;
+            }
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { writer.WriteValue(((Object)value).name); }
         }
     }
 
