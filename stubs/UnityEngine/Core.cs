@@ -14,8 +14,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1;
-        public static float realtimeSinceStartup { get { return time; } }
     }
 
     public static class Screen
@@ -25,28 +23,22 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Unknown }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; }
         public static string identifier { get; internal set; } = "";
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.ChineseSimplified;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         /// <summary>Where PlayerPrefs.Save writes; the host may point it elsewhere.</summary>
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-stand-in");
         /// <summary>How many times the game asked to quit.</summary>
         public static int QuitCount { get; private set; }
         public static void Quit() { QuitCount++; }
-        public static void OpenURL(string url) { OpenedUrls.Add(url); }
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
         internal static void Reset()
         {
-            identifier = ""; systemLanguage = SystemLanguage.ChineseSimplified; targetFrameRate = 0; QuitCount = 0; OpenedUrls.Clear();
+            identifier = ""; systemLanguage = SystemLanguage.ChineseSimplified; targetFrameRate = 0; QuitCount = 0;
         }
     }
 
@@ -63,7 +55,7 @@ namespace UnityEngine
                     values = new Dictionary<string, object>();
                     if (File.Exists(FilePath))
                         foreach (var kv in JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)))
-                            values[kv.Key] = kv.Value is long l ? (int)l : kv.Value is double d ? (float)d : kv.Value;
+                            values[kv.Key] = kv.Value is long l ? (int)l : kv.Value;
                 }
                 return values;
             }
@@ -72,14 +64,11 @@ namespace UnityEngine
         internal static void Reset() { values = new Dictionary<string, object>(); }
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -92,11 +81,10 @@ namespace UnityEngine
         /// <summary>Every message logged since the last reset.</summary>
         public static readonly List<string> Logs = new List<string>();
         public static void Log(object message) { Logs.Add(message?.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
@@ -113,8 +101,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>A real HTTP GET; done when the reply (or the failure) is in.</summary>
@@ -142,12 +128,7 @@ namespace UnityEngine
 
     /// <summary>Art placeholders: a name and nothing else.</summary>
     public class Sprite : Object { }
-    public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class AudioClip : Object { }
-    public class Material : Object { }
-    public class Font : Object { }
-    public class RuntimeAnimatorController : Object { }
 
     /// <summary>Record-only audio: what was played, and on which source.</summary>
     public class AudioSource : Behaviour
@@ -155,13 +136,10 @@ namespace UnityEngine
         public static readonly List<(AudioSource source, AudioClip clip)> Played = new List<(AudioSource, AudioClip)>();
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Played.Add((this, clip)); }
         public void PlayOneShot(AudioClip c) { Played.Add((this, c)); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     /// <summary>Record-only animator: the triggers, bools and states it was given.</summary>
@@ -169,25 +147,18 @@ namespace UnityEngine
     {
         public static readonly List<(Animator animator, string call)> Calls = new List<(Animator, string)>();
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public RuntimeAnimatorController runtimeAnimatorController;
         internal static void Reset() { Calls.Clear(); }
         public void SetTrigger(string name) { Calls.Add((this, "trigger " + name)); }
         public void SetBool(string name, bool value) { bools[name] = value; Calls.Add((this, "bool " + name + "=" + value)); }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
         public void Play(string state) { Calls.Add((this, "play " + state)); }
-        public void Play(string state, int layer, float normalizedTime) { Play(state); }
     }
 
     public class Camera : Behaviour
     {
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
-        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+        public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera"); } }
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public Color backgroundColor;
-        public float aspect { get { return Screen.width * 1f / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         /// <summary>Orthographic projection: screen pixels to world units around the camera's position.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -202,11 +173,9 @@ namespace UnityEngine
     {
         public float alpha = 1;
         public bool blocksRaycasts = true;
-        public bool interactable = true;
     }
 
-    public class Renderer : Component { public bool enabled = true; public int sortingOrder; }
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         public Sprite sprite;
         public Color color = Color.white;
@@ -219,7 +188,6 @@ namespace UnityEngine
         internal readonly string target;
         public AndroidJavaObject(string className, params object[] args) { target = className; }
         public void Call(string methodName, params object[] args) { Calls.Add((target, methodName, args)); }
-        public T Call<T>(string methodName, params object[] args) { Calls.Add((target, methodName, args)); return default; }
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(target + "." + fieldName);

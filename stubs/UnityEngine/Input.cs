@@ -4,13 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     public static class Input
@@ -31,7 +27,6 @@ namespace UnityEngine
 
         /// <summary>Presses a key: down in the next frame, held until ReleaseKey.</summary>
         public static void PressKey(KeyCode key) { pendingDown.Add(key); held.Add(key); }
-        public static void ReleaseKey(KeyCode key) { held.Remove(key); }
         /// <summary>Moves the mouse; with pressed, presses (down next frame) or releases the button.</summary>
         public static void SetMouse(Vector3 position, bool pressed)
         {
@@ -47,7 +42,6 @@ namespace UnityEngine
             down.Clear(); down.UnionWith(pendingDown); pendingDown.Clear();
             mouseDown = pendingMouseDown; pendingMouseDown = false;
         }
-        internal static void EndFrame() { }
         internal static void Reset()
         {
             held.Clear(); down.Clear(); pendingDown.Clear(); touches.Clear();

@@ -22,7 +22,6 @@ namespace UnityEngine
             set { if (this is Component c && c.gameObject is GameObject g) g.name = value; else objectName = value; }
         }
 
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object o) { return o is Object x ? this == x : o == null && !this; }
         public override int GetHashCode() { return id; }
@@ -46,7 +45,6 @@ namespace UnityEngine
         {
             if (obj) Host.destroyQueue.Add((Time.time + t, obj));
         }
-        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -105,8 +103,6 @@ namespace UnityEngine
             foreach (var b in after.Except(before)) Host.Enable(b);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
@@ -139,8 +135,6 @@ namespace UnityEngine
             return Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return Host.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -149,7 +143,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
@@ -165,15 +158,6 @@ namespace UnityEngine
             }
             Walk(transform);
             return list.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
     }
 
@@ -206,15 +190,6 @@ namespace UnityEngine
             var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
-        public void StopAllCoroutines() { foreach (var c in Host.coroutines.Where(c => c.owner == this)) c.stopped = true; }
-        public void Invoke(string methodName, float time)
-        {
-            var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            StartCoroutine(Delayed(time, () => m.Invoke(this, null)));
-        }
-        static IEnumerator Delayed(float time, Action a) { yield return new WaitForSeconds(time); a(); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -223,7 +198,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get { return parentRef; } set { SetParent(value); } }
         public Transform root { get { var t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
@@ -246,9 +220,6 @@ namespace UnityEngine
             set { localPosition = parentRef == null ? value : value - parentRef.position; }
         }
         public Vector3 lossyScale { get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); } }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
@@ -257,9 +228,7 @@ namespace UnityEngine
             return parentRef != null ? parentRef.children.IndexOf(this)
                 : Host.objects.Where(o => o.transform.parentRef == null).Select(o => o.transform).ToList().IndexOf(this);
         }
-        public void SetSiblingIndex(int index) { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(index, this); } }
         public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         /// <summary>Finds a child by name, or a descendant by a path of names joined with '/'.</summary>
         public Transform Find(string path)
@@ -272,8 +241,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
-        public void Translate(Vector3 v) { localPosition += v; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -282,11 +249,7 @@ namespace UnityEngine
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 offsetMax;
-        public Vector2 offsetMin;
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -298,10 +261,7 @@ namespace UnityEngine
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Resources and SceneManager. Assets come from the Resources folder beside
 // the program: prefabs as plain text layouts (NAME.prefab), data and ScriptableObject assets as
-// JSON (NAME.json), art (sprites, clips, textures) as blank placeholders by name. Build indices
+// JSON (NAME.json), art (sprites, clips) as blank placeholders by name. Build indices
 // come from Resources/scenes.txt, one scene path a line.
 using System;
 using System.Collections.Generic;
@@ -23,13 +23,6 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Path.Combine(Folder, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct().OrderBy(n => n, StringComparer.Ordinal)
-                .Select(n => Load<T>(path + "/" + n)).Where(o => o != null).ToArray();
-        }
 
         public static Object Load(string path, Type type)
         {
@@ -50,7 +43,7 @@ namespace UnityEngine
             {
                 result = (Object)JsonConvert.DeserializeObject(File.ReadAllText(file + ".json"), type, UnityJson.Settings);
             }
-            else if (typeof(Sprite).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type))
+            else if (typeof(Sprite).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type))
             {
                 result = (Object)Activator.CreateInstance(type);
             }
@@ -214,7 +207,6 @@ namespace UnityEngine.SceneManagement
         static Scene At(int i) { return new Scene { name = BuildList[i].Split('/').Last(), path = BuildList[i], buildIndex = i }; }
 
         public static Scene GetActiveScene() { return active; }
-        public static int sceneCountInBuildSettings { get { return BuildList.Count; } }
 
         /// <summary>Loads at the start of the next frame, as Unity does.</summary>
         public static void LoadScene(string name) { pending = (Resolve(name), new AsyncOperation()); }

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 
@@ -23,8 +21,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
@@ -53,7 +49,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Selectable : Behaviour
@@ -74,7 +69,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1, value;
+        public float maxValue = 1, value;
     }
 
     public class InputField : Selectable
@@ -89,15 +84,8 @@ namespace UnityEngine.UI
     public class CanvasScaler : Behaviour
     {
         public float matchWidthOrHeight;
-        public Vector2 referenceResolution = new Vector2(1080, 1920);
     }
 
-    public class ScrollRect : Behaviour
-    {
-        public RectTransform content;
-        public Vector2 normalizedPosition;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
-    }
 }
 
 namespace UnityEngine
