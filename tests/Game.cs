@@ -33,4 +33,11 @@ static class Game
     }
 
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+    public static GameObject Child(GameObject parent, string name, params Type[] types)
+    {
+        var go = new GameObject(name, types);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
 }

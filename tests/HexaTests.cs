@@ -7,13 +7,6 @@ using Xunit;
 
 public class HexaTests
 {
-    static GameObject Child(GameObject parent, string name, params System.Type[] types)
-    {
-        var go = new GameObject(name, types);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     /// <summary>The Hexa scenes as the host holds them: worlds, three pages of 20 levels, the play scene.</summary>
     static void Open(string scene)
     {
@@ -23,9 +16,9 @@ public class HexaTests
             var list = new GameObject("Worlds");
             for (int w = 0; w < 3; w++)
             {
-                var b = Child(list, "World" + w);
+                var b = Game.Child(list, "World" + w);
                 b.SetActive(false);
-                b.AddComponent<ButtonWorld>().progressText = Child(b, "Progress").AddComponent<Text>();
+                b.AddComponent<ButtonWorld>().progressText = Game.Child(b, "Progress").AddComponent<Text>();
                 b.SetActive(true);
             }
         };
@@ -35,12 +28,12 @@ public class HexaTests
             var pages = new GameObject("Pages");
             for (int p = 0; p < 3; p++)
             {
-                var page = Child(pages, "Page" + p);
+                var page = Game.Child(pages, "Page" + p);
                 for (int i = 0; i < 20; i++)
                 {
-                    var b = Child(page, "Level", typeof(Image), typeof(Button));
+                    var b = Game.Child(page, "Level", typeof(Image), typeof(Button));
                     var level = b.AddComponent<ButtonLevel>();
-                    level.levelText = Child(b, "Text").AddComponent<Text>();
+                    level.levelText = Game.Child(b, "Text").AddComponent<Text>();
                     level.pass = new Sprite { name = "pass" }; level.current = new Sprite { name = "current" }; level.locked = new Sprite { name = "locked" };
                 }
             }

@@ -8,13 +8,6 @@ using Xunit;
 
 public class UnrollBallTests
 {
-    static GameObject Child(GameObject parent, string name, params System.Type[] types)
-    {
-        var go = new GameObject(name, types);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     /// <summary>The hub first (for the player level), then an Unroll Ball scene as the host holds it.</summary>
     static void Open(string scene, System.Action saved = null)
     {
@@ -23,15 +16,15 @@ public class UnrollBallTests
         {
             var canvas = new GameObject("Canvas");
             ((RectTransform)canvas.transform).sizeDelta = new Vector2(1080, 1920);
-            var content = Child(canvas, "Content");
+            var content = Game.Child(canvas, "Content");
             foreach (var name in new[] { "World_Item", "World_Item1", "World_Item2", "World_Item3" })
             {
-                var item = Child(content, name);
+                var item = Game.Child(content, name);
                 item.transform.localPosition = new Vector3(0, -300 * item.transform.GetSiblingIndex(), 0);
-                Child(item, "WorldName").AddComponent<Text>();
+                Game.Child(item, "WorldName").AddComponent<Text>();
                 var worldItem = item.AddComponent<WorldItem>();
-                worldItem.lockObject = Child(item, "Lock");
-                worldItem.progressText = Child(item, "Progress").AddComponent<Text>();
+                worldItem.lockObject = Game.Child(item, "Lock");
+                worldItem.progressText = Game.Child(item, "Progress").AddComponent<Text>();
             }
             var controller = new GameObject("WorldController");
             controller.SetActive(false);
@@ -44,9 +37,9 @@ public class UnrollBallTests
         {
             var view = new GameObject("Scroll View");
             ((RectTransform)view.transform).sizeDelta = new Vector2(1000, 600);
-            var content = Child(view, "Content");
+            var content = Game.Child(view, "Content");
             ((RectTransform)content.transform).sizeDelta = new Vector2(1000, 1500);
-            for (int i = 0; i < 10; i++) Child(content, "Level" + i).transform.localPosition = new Vector3(0, -150 * i, 0);
+            for (int i = 0; i < 10; i++) Game.Child(content, "Level" + i).transform.localPosition = new Vector3(0, -150 * i, 0);
             var controller = new GameObject("SelectLevel");
             controller.SetActive(false);
             var select = controller.AddComponent<SelectLevelControler>();
@@ -59,8 +52,8 @@ public class UnrollBallTests
             new GameObject("Hub leftovers") { tag = "ddol" };
             new GameObject("Canvas");
             var header = new GameObject("Header");
-            for (int i = 0; i < 6; i++) Child(header, "H" + i);
-            for (int i = 0; i < 3; i++) Child(header.transform.GetChild(4).gameObject, "H4." + i);
+            for (int i = 0; i < 6; i++) Game.Child(header, "H" + i);
+            for (int i = 0; i < 3; i++) Game.Child(header.transform.GetChild(4).gameObject, "H4." + i);
             new GameObject("Sound").AddComponent<Sound>();
             new GameObject("Music").AddComponent<Music>();
             var utils = new GameObject("MonoUtils").AddComponent<MonoUtils>();
@@ -71,7 +64,7 @@ public class UnrollBallTests
             new GameObject("MainController").AddComponent<MainController>();
             var mode = new GameObject("Mode");
             mode.SetActive(false);
-            mode.AddComponent<ModeText>().modetext = Child(mode, "Text").AddComponent<Text>();
+            mode.AddComponent<ModeText>().modetext = Game.Child(mode, "Text").AddComponent<Text>();
             mode.SetActive(true);
         };
         SceneManager.LoadScene(scene);
