@@ -46,6 +46,31 @@ public class HubStartTests
     }
 
     [Theory]
+    [InlineData("var remote_ip_info = {\"province\":\"\\u5e7f\\u4e1c\"}", false)]
+    [InlineData("var remote_ip_info = {\"province\":\"\\u5317\\u4eac\"}", true)]
+    public void AdsFollowTheRegionTheLookupReplies(string reply, bool showAds)
+    {
+        var listener = new System.Net.HttpListener();
+        int port = 18000 + System.Environment.ProcessId % 1000;
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        listener.GetContextAsync().ContinueWith(t =>
+        {
+            var body = System.Text.Encoding.UTF8.GetBytes(reply);
+            t.Result.Response.OutputStream.Write(body, 0, body.Length);
+            t.Result.Response.Close();
+        });
+        try
+        {
+            Game.OpenHub("com.hub.lenovo", saved: () => { PlayerPrefs.SetInt("AdStatus", 2); WWW.Server = "http://127.0.0.1:" + port; AdsManager.ShowAds = !showAds; });
+            for (int i = 0; i < 200 && AdsManager.ShowAds != showAds; i++) { System.Threading.Thread.Sleep(10); Host.Step(); }
+            Assert.Equal(showAds, AdsManager.ShowAds);
+            Assert.Contains("DestoryBanner", AdsManager.Calls);
+        }
+        finally { listener.Stop(); }
+    }
+
+    [Theory]
     [InlineData("com.nearme.gamecenter.mi", "oppo")]
     [InlineData("com.vivo.mi", "xiaomi")]
     [InlineData("com.jinli.vivo", "jinli")]

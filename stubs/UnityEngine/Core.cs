@@ -103,15 +103,18 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
     }
 
-    /// <summary>A real HTTP GET; done when the reply (or the failure) is in.</summary>
+    /// <summary>A real HTTP GET; done when the reply (or the failure) is in. The request goes to
+    /// Server (scheme, host and port) when the host set one, with the URL's path and query kept.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        /// <summary>The host's setting; Host.Reset points it at this machine.</summary>
+        public static string Server;
         readonly System.Threading.Tasks.Task<string> task;
         public WWW(string url)
         {
             this.url = url;
-            task = client.GetStringAsync(url);
+            task = client.GetStringAsync(Server == null ? url : Server.TrimEnd('/') + new Uri(url).PathAndQuery);
         }
         public string url { get; }
         public bool isDone { get { return task.IsCompleted; } }
