@@ -15,7 +15,10 @@ static class Game
         popStar.Config.SharedConfig = new popStar.Config();
         Hexa_Puzzle.FirstSceneController.started = false;
         ButtonOnline.times = new TimeSpan(0, 5, 0);
-        // A panel left open when a test ends never got OnExit: drop its static subscriptions.
+        // A panel or menu left open when a test ends never unsubscribed: drop its static subscriptions
+        // (the game enters Push Squares once a run, so its menu never needs to).
+        foreach (var f in typeof(PushSquares.MenuEvents).GetFields(BindingFlags.Static | BindingFlags.Public))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         typeof(Sudoku.GridItem).GetField("GridItemOnClick", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(Sudoku.CandidateNumberItem).GetField("CandidateNumberItemOnClick", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
