@@ -49,7 +49,7 @@ public class ColorLinesTests
         };
         SceneManager.Open("colorLinesMainMenu");
         Host.Step();
-        return UnityEngine.Object.FindObjectOfType<MainMenu>();
+        return UnityEngine.Object.FindObjectsOfType<MainMenu>().Single();
     }
 
     [Fact]

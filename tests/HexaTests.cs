@@ -105,7 +105,7 @@ public class HexaTests
         Open("Main");
         DialogController.instance.ShowDialog(DialogType.Complete, DialogShow.REPLACE_CURRENT);
         Host.Step();
-        return Object.FindObjectOfType<CompleteDialog>();
+        return Object.FindObjectsOfType<CompleteDialog>().Single();
     }
 
     [Fact]
@@ -139,14 +139,14 @@ public class HexaTests
     public void DailyGiftReplacesTheOpenDialogHalfASecondLater()
     {
         ShowComplete(1);
-        var home = Object.FindObjectOfType<HomeController>();
+        var home = Object.FindObjectsOfType<HomeController>().Single();
         home.OnClick(0);
         Assert.Single(AudioSource.Played);
         home.OnDailyGiftReached();
         Host.Run(0.45f);
-        Assert.NotNull(Object.FindObjectOfType<CompleteDialog>());
+        Assert.NotNull(Object.FindObjectsOfType<CompleteDialog>().SingleOrDefault());
         Host.Run(0.1f);
-        Assert.Null(Object.FindObjectOfType<CompleteDialog>());
+        Assert.Null(Object.FindObjectsOfType<CompleteDialog>().SingleOrDefault());
         Assert.Equal("DailyGift(Clone)", Object.FindObjectsOfType<Dialog>().Single().name);
     }
 }

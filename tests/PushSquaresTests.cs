@@ -88,7 +88,7 @@ public class PushSquaresTests
     {
         var t = new GameObject("n").AddComponent<Text>();
         t.text = level.ToString();
-        UnityEngine.Object.FindObjectOfType<MenuEvents>().BtnLevelLoad(t);
+        UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single().BtnLevelLoad(t);
         Host.Step();
     }
 
@@ -146,7 +146,7 @@ public class PushSquaresTests
         ClickSquare(sq[2]);
         Assert.Equal((4, 0), (sq[2].x, sq[2].y));
 
-        var menu = UnityEngine.Object.FindObjectOfType<MenuEvents>();
+        var menu = UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single();
         Host.Run(1.05f);
         menu.BtnStepBack();
         menu.BtnStepBack();
@@ -187,13 +187,13 @@ public class PushSquaresTests
         Host.Run(0.2f);
         Assert.True(Shown("LevelComplete"));
 
-        UnityEngine.Object.FindObjectOfType<MenuEvents>().BtnRestart();
+        UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single().BtnRestart();
         Host.Step();
         Solve(1, 0, 0);
         Host.Run(1.1f);
         Assert.Equal((2, 2), (PrefsCenter.LevelsCompleteQTY, PlayerPrefs.GetInt("playerlevel")));
 
-        UnityEngine.Object.FindObjectOfType<MenuEvents>().BtnNextLevel();
+        UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single().BtnNextLevel();
         Host.Step();
         Assert.Equal(2, Squares().Length);
         Assert.True(Shown("PreInGame"));
@@ -205,7 +205,7 @@ public class PushSquaresTests
         Open();
         Load(1);
         Host.Run(1.05f);
-        UnityEngine.Object.FindObjectOfType<MenuEvents>().BtnRewVideo();
+        UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single().BtnRewVideo();
         Host.Step();
         Assert.False(Shown("LevelComplete"));
         AdsManager.WatchRewardedVideo();
@@ -223,7 +223,7 @@ public class PushSquaresTests
     {
         Open();
         Load(1);
-        var menu = UnityEngine.Object.FindObjectOfType<MenuEvents>();
+        var menu = UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single();
         typeof(MenuEvents).GetMethod(button).Invoke(menu, null);
         Host.Step();
         Assert.True(Shown("LevelChoose"));
@@ -247,7 +247,7 @@ public class PushSquaresTests
         Host.Step();
         Host.Step();
         Assert.True(Shown("Rate"));
-        var menu = UnityEngine.Object.FindObjectOfType<MenuEvents>();
+        var menu = UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single();
         menu.BtnRateYes();
         Assert.True(popStar.Config.SharedConfig.Rated);
         Assert.Equal("GoRate", AndroidJavaObject.Calls.Single().method);
@@ -261,7 +261,7 @@ public class PushSquaresTests
     public void SoundButtonFlipsTheSettingAndBothIcons()
     {
         Open();
-        var menu = UnityEngine.Object.FindObjectOfType<MenuEvents>();
+        var menu = UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single();
         menu.BtnSound();
         Assert.False(PrefsCenter.IsSoundOn);
         Assert.Equal("SoundOff", GameObject.Find("ToggleButtonSound").GetComponent<Image>().sprite.name);
@@ -276,7 +276,7 @@ public class PushSquaresTests
     public void LeaderboardsAndAchievementsReportThenOpen()
     {
         Open(() => PlayerPrefs.SetInt("PS_LevelsCompleteQTY", 7));
-        var menu = UnityEngine.Object.FindObjectOfType<MenuEvents>();
+        var menu = UnityEngine.Object.FindObjectsOfType<MenuEvents>().Single();
         menu.BtnLeaders();
         menu.BtnAchievs();
         Assert.Equal(new[] { "ReportScore 7 push_squares_levels", "ReportAchievements first_level,five_levels", "ShowLeaderboard push_squares_levels True",

@@ -51,7 +51,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             if (typeof(GameObject).IsAssignableFrom(typeof(T)))
