@@ -121,7 +121,6 @@ namespace PushSquares
         private readonly SquaresTransparentSignal signalTransparent;
         private readonly List<Square> squares = new List<Square>();
         private LevelManager.Level level;
-        private bool transparent;
 
         public SquareManager(Settings settings, GameFieldManager gfManager, MakeStepSignal.Trigger makeStep,
             CompleteLevelSignal.Trigger completeLevel, SquaresTransparentSignal signalTransparent)
@@ -147,7 +146,6 @@ namespace PushSquares
         {
             this.level = level;
             squares.Clear();
-            transparent = false;
             foreach (LevelManager.Target target in level.targets)
             {
                 GameObject t = UnityEngine.Object.Instantiate(settings.targetPrefab, gfManager.Field);
@@ -224,12 +222,11 @@ namespace PushSquares
         //transparent squares show the targets under them
         private void SetTransparent(bool on)
         {
-            transparent = on;
             foreach (Square square in squares)
             {
                 SpriteRenderer sr = square.GetComponent<SpriteRenderer>();
                 Color color = sr.color;
-                color.a = transparent ? settings.transparentAlpha : 1f;
+                color.a = on ? settings.transparentAlpha : 1f;
                 sr.color = color;
             }
         }
@@ -282,8 +279,6 @@ namespace PushSquares
             this.gfManager = gfManager;
             this.sqManager = sqManager;
         }
-
-        public int LevelCount => settings.levels.Count;
 
         //levels past the last one replay the last
         public void LoadLevel(int levelNumber)

@@ -124,10 +124,7 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-    }
+    public class ScriptableObject : Object { }
 
     /// <summary>Art placeholders: a name and nothing else.</summary>
     public class Sprite : Object { }
@@ -149,10 +146,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public static readonly List<(Animator animator, string call)> Calls = new List<(Animator, string)>();
-        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        internal static void Reset() { Calls.Clear(); }
         public void SetTrigger(string name) { Calls.Add((this, "trigger " + name)); }
-        public void SetBool(string name, bool value) { bools[name] = value; Calls.Add((this, "bool " + name + "=" + value)); }
+        public void SetBool(string name, bool value) { Calls.Add((this, "bool " + name + "=" + value)); }
         public void Play(string state) { Calls.Add((this, "play " + state)); }
     }
 

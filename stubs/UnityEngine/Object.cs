@@ -94,20 +94,14 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (active == value) return;
-            var before = Host.ActiveBehaviours(this);
-            active = value;
-            var after = Host.ActiveBehaviours(this);
-            foreach (var b in before.Except(after)) Host.Send(b, "OnDisable");
-            foreach (var b in after.Except(before)) Host.Enable(b);
+            if (active != value) Host.ChangeActivity(this, () => active = value);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { req.m_Type0, req.m_Type1 })
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = Host.Attach(this, type);
             if (c is Behaviour b && activeInHierarchy) Host.Enable(b);
             return c;
@@ -203,13 +197,12 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            var before = Host.ActiveBehaviours(gameObject);
-            parentRef?.children.Remove(this);
-            parentRef = p;
-            p?.children.Add(this);
-            var after = Host.ActiveBehaviours(gameObject);
-            foreach (var b in before.Except(after)) Host.Send(b, "OnDisable");
-            foreach (var b in after.Except(before)) Host.Enable(b);
+            Host.ChangeActivity(gameObject, () =>
+            {
+                parentRef?.children.Remove(this);
+                parentRef = p;
+                p?.children.Add(this);
+            });
         }
 
         /// <summary>World position: the parents' positions added up (scale and rotation aside).</summary>
@@ -254,9 +247,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
     }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
