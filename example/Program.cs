@@ -34,7 +34,7 @@ public static class Program
         menu.GoSudoku();
         Host.Step();
         Console.WriteLine("locked:   tapped Sudoku -> " + GameObject.Find("UnLockGame").transform.Find("Text").GetComponent<Text>().text);
-        GameObject.Find("UnLockGame").GetComponent<ButtonEliminate>().GoUnLockGame();
+        GameObject.Find("UnLockGame").transform.Find("buy").GetComponent<Button>().Click();
         Console.WriteLine("unlock:   " + GameObject.Find("UnLockGame").transform.Find("Text").GetComponent<Text>().text);
 
         menu.GoHexShapes();

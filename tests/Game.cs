@@ -15,6 +15,7 @@ static class Game
         popStar.Config.SharedConfig = new popStar.Config();
         Hexa_Puzzle.FirstSceneController.started = false;
         ButtonOnline.times = new TimeSpan(0, 5, 0);
+        ButtonEliminate.gameMode = 0;
         // A panel or menu left open when a test ends never unsubscribed: drop its static subscriptions
         // (the game enters Push Squares once a run, so its menu never needs to).
         foreach (var f in typeof(PushSquares.MenuEvents).GetFields(BindingFlags.Static | BindingFlags.Public))

@@ -117,7 +117,7 @@ public class HexaTests
         Host.Step();
         Assert.Equal("9", dialog.playerlevel.text);
 
-        dialog.OnReplayClick();
+        dialog.transform.Find("Content/Replay").GetComponent<Button>().Click();
         Host.Step();
         Assert.False(dialog);
         Assert.Equal(("Main", 7), (SceneManager.GetActiveScene().name, GameState.chosenLevel));
@@ -130,7 +130,7 @@ public class HexaTests
     public void NextGoesToTheNextLevelOrBackAfterTheLast(int level, int next, int scene)
     {
         var dialog = ShowComplete(level);
-        dialog.OnNextClick();
+        dialog.transform.Find("Content/Next").GetComponent<Button>().Click();
         Host.Step();
         Assert.Equal((next, scene), (GameState.chosenLevel, SceneManager.GetActiveScene().buildIndex));
     }
@@ -147,6 +147,10 @@ public class HexaTests
         Assert.NotNull(Object.FindObjectsOfType<CompleteDialog>().SingleOrDefault());
         Host.Run(0.1f);
         Assert.Null(Object.FindObjectsOfType<CompleteDialog>().SingleOrDefault());
-        Assert.Equal("DailyGift(Clone)", Object.FindObjectsOfType<Dialog>().Single().name);
+        var gift = Object.FindObjectsOfType<Dialog>().Single();
+        Assert.Equal("DailyGift(Clone)", gift.name);
+        gift.transform.Find("Content/Close").GetComponent<Button>().Click();
+        Host.Step();
+        Assert.Empty(Object.FindObjectsOfType<Dialog>());
     }
 }

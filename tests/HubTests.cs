@@ -126,9 +126,7 @@ public class HubButtonTests
     static ButtonEliminate Menu { get { return Game.Find<ButtonEliminate>("Menu"); } }
 
     [Theory]
-    [InlineData("GoPopstar", "PopstarGame", "PopStar")]
     [InlineData("GoColorLines", "ColorLinesGame", "ColorLinesPlayground")]
-    [InlineData("GoHexShapes", "HexShapeGame", "SelectWorld")]
     [InlineData("GoUnblock", "UnblockGame", "SelectWorld")]
     [InlineData("GoMoreGame", "MoreGame", "MoreGame")]
     [InlineData("GoPlumber", "Plumber", "PipeOut_HomeScene")]
@@ -154,16 +152,24 @@ public class HubButtonTests
     }
 
     [Theory]
-    [InlineData(1, "HexaEliminateGame")]
-    [InlineData(2, "Game1010")]
-    public void Shapes1010ModesLogTheirPageAndShareMainScene(int mode, string page)
+    [InlineData("popstar", 0, "PopstarGame", "PopStar")]
+    [InlineData("tetris", 1, "HexaEliminateGame", "MainScene")]
+    [InlineData("game1010", 2, "Game1010", "MainScene")]
+    [InlineData("hexaShape", 0, "HexShapeGame", "SelectWorld")]
+    public void EliminatePanelButtonsOpenTheirGameAndShapes1010ModesShareMainScene(string button, int mode, string page, string scene)
     {
         Game.OpenHub();
-        Menu.GoShapes1010(mode);
+        Menu.GoEliminate();
+        Tap("EliminatePage", button);
         Host.Run(0.35f);
         Assert.Equal(mode, ButtonEliminate.gameMode);
         Assert.Contains("PageBegin " + page, Umeng.Analytics.Calls);
-        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+    }
+
+    static void Tap(string panel, string button)
+    {
+        GameObject.Find(panel).transform.Find(button).GetComponent<Button>().Click();
     }
 
     [Fact]
@@ -178,7 +184,7 @@ public class HubButtonTests
         Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), panel.transform.localScale);
         Assert.Equal(new Vector3(-10, 0, 0), panel.transform.localPosition);
 
-        panel.GetComponent<ButtonEliminate>().closeEliminate();
+        Tap("EliminatePage", "close");
         Host.Run(0.25f);
         Assert.Null(GameObject.Find("EliminatePage"));
     }
@@ -194,7 +200,7 @@ public class HubButtonTests
         Assert.Contains("Event " + page, Umeng.Analytics.Calls);
         var panel = GameObject.Find(page);
         Assert.Equal(("Canvas", new Vector3(scale, scale, scale)), (panel.transform.parent.name, panel.transform.localScale));
-        panel.GetComponent<ButtonEliminate>().goBack();
+        Tap(page, "close");
         Host.Step();
         Assert.Null(GameObject.Find(page));
     }
@@ -215,7 +221,7 @@ public class HubButtonTests
         Assert.Equal("需要" + level + "级或花费" + count + "金币才能解锁" + key, panel.transform.Find("Text").GetComponent<Text>().text);
 
         Config.SharedConfig.MyCoin = count;
-        panel.GetComponent<ButtonEliminate>().GoUnLockGame();
+        Tap("UnLockGame", "buy");
         Assert.Equal((0, 1), (Config.SharedConfig.MyCoin, PlayerPrefs.GetInt(key)));
         Assert.Equal("解锁成功", panel.transform.Find("Text").GetComponent<Text>().text);
         Assert.False(panel.transform.Find("buy").gameObject.activeSelf);
@@ -235,9 +241,12 @@ public class HubButtonTests
         Host.Step();
         Config.SharedConfig.MyCoin = 249;
         var panel = GameObject.Find("UnLockGame");
-        panel.GetComponent<ButtonEliminate>().GoUnLockGame();
+        Tap("UnLockGame", "buy");
         Assert.Equal("金币不足", panel.transform.Find("Text").GetComponent<Text>().text);
         Assert.Equal((249, 0), (Config.SharedConfig.MyCoin, PlayerPrefs.GetInt("连线")));
+        Tap("UnLockGame", "close");
+        Host.Step();
+        Assert.Null(GameObject.Find("UnLockGame"));
     }
 
     [Fact]
@@ -386,7 +395,7 @@ public class HubRateAndPurchaseTests
         Assert.Equal("Ok", rate.transform.Find("Bg/Yes/YesLabel").GetComponent<Text>().text);
         Assert.Equal("BgEn", rate.transform.Find("Bg").GetComponent<Image>().sprite.name);
 
-        rate.GoodRate();
+        rate.transform.Find("Bg/Yes").GetComponent<Button>().Click();
         Assert.True(Config.SharedConfig.Rated);
         Assert.Equal(1, PlayerPrefs.GetInt("Rated"));
         Assert.InRange(PlayerPrefs.GetInt("RateDate"), (int)(DateTime.Now - new DateTime(2017, 1, 1)).TotalMinutes - 1, int.MaxValue);
@@ -402,7 +411,7 @@ public class HubRateAndPurchaseTests
     public void CancelClosesThePromptWithoutRating()
     {
         var rate = OpenRate();
-        rate.CancleRate();
+        rate.transform.Find("Bg/No").GetComponent<Button>().Click();
         Host.Run(0.6f);
         Assert.Null(GameObject.Find("RateIt"));
         Assert.False(Config.SharedConfig.Rated);

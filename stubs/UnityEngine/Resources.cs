@@ -100,7 +100,10 @@ namespace UnityEngine
     /// and after the name a colon with the component type names, comma-separated. A name written
     /// "-Name" starts inactive; "#tag" after the name sets its tag. A line ".field = value" under an
     /// object sets that field of its first component that has it: a path of child names for an
-    /// object or component reference (empty for the object itself), else a JSON value.
+    /// object or component reference (empty for the object itself), else a JSON value. A line
+    /// ".event += PATH.Method(ARG)" adds a persistent call to that event: the public method of a
+    /// component on the object at PATH from the root (no "PATH." for the root), with an optional
+    /// int argument.
     /// </summary>
     static class Prefab
     {
@@ -136,7 +139,9 @@ namespace UnityEngine
                     else root = go;
                     stack.Add(go);
                 }
-                foreach (var (owner, field, value) in fields) SetField(owner, field, value);
+                foreach (var (owner, field, value) in fields)
+                    if (field.EndsWith("+")) AddCall(owner, field.TrimEnd('+').Trim(), value, root);
+                    else SetField(owner, field, value);
             }
             finally { Host.loadingAsset = false; }
             return root;
@@ -157,6 +162,23 @@ namespace UnityEngine
                 return;
             }
             throw new ArgumentException("No field " + name + " on " + owner.name);
+        }
+
+        static void AddCall(GameObject owner, string name, string call, GameObject root)
+        {
+            var open = call.IndexOf('(');
+            var head = call.Substring(0, open).Trim();
+            var arg = call.Substring(open + 1).TrimEnd(')').Trim();
+            var args = arg.Length == 0 ? new object[0] : new object[] { int.Parse(arg) };
+            int dot = head.LastIndexOf('.');
+            var target = dot < 0 ? root.transform : root.transform.Find(head.Substring(0, dot));
+            var ev = owner.components.Select(c => c.GetType().GetField(name)?.GetValue(c)).OfType<Events.UnityEventBase>().First();
+            foreach (var c in target.gameObject.components)
+            {
+                var method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == head.Substring(dot + 1) && m.GetParameters().Length == args.Length);
+                if (method != null) { ev.calls.Add((c, method, args)); return; }
+            }
+            throw new ArgumentException("No method " + call + " on " + target.name);
         }
 
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();

@@ -1,27 +1,32 @@
 // Stand-in for Unity's UI components and events: each holds its state; a Button's Click() is the
-// host's tap.
+// host's tap. An event runs its persistent calls (saved in a prefab) before the added listeners.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase { }
+    public abstract class UnityEventBase
+    {
+        internal readonly List<(object target, MethodInfo method, object[] args)> calls = new List<(object, MethodInfo, object[])>();
+        protected void InvokeCalls() { foreach (var c in calls.ToArray()) c.method.Invoke(c.target, c.args); }
+    }
 
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        public void Invoke() { InvokeCalls(); foreach (var l in listeners.ToArray()) l(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
+        public void Invoke(T0 arg) { InvokeCalls(); foreach (var l in listeners.ToArray()) l(arg); }
     }
 }
 
