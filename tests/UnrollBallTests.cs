@@ -76,7 +76,14 @@ public class UnrollBallTests
     [Fact]
     public void WorldListNamesSlidesInShowsProgressAndTheBanner()
     {
-        Open("SelectWorldball", () => { Host.Language = SystemLanguage.English; Host.Identifier = "com.hub.lenovo"; AdsOn(); });
+        Open("SelectWorldball", () =>
+        {
+            Host.Language = SystemLanguage.English; Host.Identifier = "com.hub.lenovo"; AdsOn();
+            Prefs.currentMode = "Star";
+            PlayerPrefs.SetInt("unlocked_level_Star_0", 8);
+            Prefs.UnlockWorld("Star", 1);
+            PlayerPrefs.SetInt("unlocked_level_Star_1", 3);
+        });
         Assert.Equal("Master", GameObject.Find("World_Item3").transform.Find("WorldName").GetComponent<Text>().text);
         Assert.Contains("InitBanner", AdsManager.Calls);
         var items = GameObject.Find("Content").transform.Cast<Transform>().ToList();
@@ -87,14 +94,9 @@ public class UnrollBallTests
         Assert.Equal(1080, items[3].localPosition.x);
         Host.Run(0.5f);
         Assert.All(items, t => Assert.Equal(new Vector3(0, -300 * t.GetSiblingIndex(), 0), t.localPosition));
-
-        Prefs.currentMode = "Star";
-        PlayerPrefs.SetInt("unlocked_level_Star_0", 3);
-        Prefs.UnlockWorld("Star", 1);
-        WorldController.instance.UpdateUI();
         var worlds = items.Select(t => t.GetComponent<WorldItem>()).ToList();
         Assert.Equal(new[] { false, false, true, true }, worlds.Select(w => w.lockObject.activeSelf));
-        Assert.Equal("3/8", worlds[0].progressText.text);
+        Assert.Equal(new[] { "8/8", "3/8", "0/8", "0/8" }, worlds.Select(w => w.progressText.text));
     }
 
     [Fact]

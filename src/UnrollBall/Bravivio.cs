@@ -81,6 +81,11 @@ namespace UnrollBall.Bravivio
         public GameObject lockObject;
         public Text progressText;
 
+        void Start()
+        {
+            UpdateUI();
+        }
+
         public void UpdateUI()
         {
             int world = transform.GetSiblingIndex();
