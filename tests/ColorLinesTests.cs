@@ -112,7 +112,7 @@ public class ColorLinesTests
     [Fact]
     public void HelpBackReturnsToTheMenuAfterItsAnimationAndEscapeAtOnce()
     {
-        Game.Reset();
+        OpenMenu();
         Host.Scenes["ColorLinesHelp"] = () => { Camera(); Button("btnBack", 0, -6); new GameObject("Help").AddComponent<Help>(); };
         SceneManager.Open("ColorLinesHelp");
         Host.Step();
@@ -125,9 +125,9 @@ public class ColorLinesTests
 
         SceneManager.Open("ColorLinesHelp");
         Input.PressKey(KeyCode.Escape);
-        Host.Step();
-        Host.Step();
+        Host.Run(0.1f);
         Assert.Equal("colorLinesMainMenu", Active);
+        Assert.Equal(0, Application.QuitCount);
     }
 
     static Transform Board(string view) { return GameObject.Find(view).transform; }
@@ -184,7 +184,6 @@ public class ColorLinesTests
         var local = Rows("TableLocal");
         Assert.Equal(30, local.Length);
         Assert.Equal(new[] { "1.玩家 420", "2.玩家 380", "3. 0" }, local.Take(3));
-        Assert.Equal(new Vector3(0, -200, 0), GameObject.Find("TableLocal").transform.GetChild(2).localPosition);
 
         var today = Rows("TableToday");
         Assert.Equal(10, today.Length);

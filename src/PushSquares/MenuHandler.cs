@@ -30,8 +30,8 @@ namespace PushSquares
         private readonly AudioPlayer audioPlayer;
         private readonly RestartSignal.Trigger restart;
         private MenuState currentState;
+        private MenuStates state;
 
-        public MenuStates State { get; private set; }
         public MenuStates PreviousState { get; private set; }
 
         public MenuHandler(Settings settings, MenuStateFactory stateFactory, GameController gameController, AudioPlayer audioPlayer, RestartSignal.Trigger restart)
@@ -61,8 +61,8 @@ namespace PushSquares
         {
             if (currentState != null)
                 currentState.Dispose();
-            PreviousState = State;
-            State = state;
+            PreviousState = this.state;
+            this.state = state;
             currentState = stateFactory.Create(state);
             currentState.Initialize();
         }

@@ -94,7 +94,7 @@ namespace PushSquares
 
     public enum MenuStates { PreInGame, InGame, LevelChoose, LevelComplete, Rate }
 
-    public enum FieldObjectTypes { Cell, PushedSquare, Target }
+    public enum FieldObjectTypes { PushedSquare }
 
     public enum Direction { Up, Down, Left, Right }
 

@@ -97,12 +97,12 @@ namespace UnrollBall.Bravivio
 
     public enum DialogShow
     {
-        DONT_SHOW_IF_OTHERS_SHOWING, REPLACE_CURRENT, STACK, SHOW_PREVIOUS, OVER_CURRENT
+        REPLACE_CURRENT
     }
 
     public enum DialogType
     {
-        QuitGame, Pause, Settings, YesNo, Ok, Shop, Win, RateGame
+        Win
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for the ad SDK wrapper: records banner and interstitial calls; shows nothing.
+// Stand-in for the ad SDK wrapper: records banner, interstitial and rewarded-video calls; shows
+// nothing.
 using System;
 using System.Collections.Generic;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : MonoBehaviour
 {
-    public enum Effect { None, Shadow, Outline }
+    public enum Effect { None, Outline }
 
     public string text = "";
     public FontStyle fontStyle;
@@ -13,7 +13,7 @@ public class UILabel : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellHeight = 100;
+    const float cellHeight = 100;
 
     /// <summary>Places the active children in order, one cellHeight apart downwards.</summary>
     public void Reposition()

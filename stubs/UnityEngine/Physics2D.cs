@@ -8,12 +8,11 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
         internal bool Contains(Vector2 p)
         {
             var scale = transform.lossyScale;
-            Vector2 centre = (Vector2)transform.position + offset;
+            Vector2 centre = transform.position;
             return Mathf.Abs(p.x - centre.x) <= size.x * scale.x / 2 && Mathf.Abs(p.y - centre.y) <= size.y * scale.y / 2;
         }
     }

@@ -13,7 +13,7 @@ namespace Zenject
     public interface IInitializable { void Initialize(); }
     public interface ITickable { void Tick(); }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Parameter)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class InjectAttribute : Attribute { }
 
     public class InjectableInfo { }
@@ -65,7 +65,6 @@ namespace Zenject
         public void BindTrigger<TTrigger>() { Bind<TTrigger>().AsSingle(); }
         public void BindFactory<T, TFactory>() where TFactory : Factory<T> { Bind<TFactory>().AsSingle(); }
 
-        public T Resolve<T>() { return (T)Resolve(typeof(T)); }
         public object Resolve(Type contract)
         {
             if (!bindings.TryGetValue(contract, out var list) || list.Count == 0)
@@ -147,18 +146,17 @@ namespace Zenject
     {
         public List<MonoInstaller> installers = new List<MonoInstaller>();
         public List<ScriptableObjectInstaller> scriptableObjectInstallers = new List<ScriptableObjectInstaller>();
-        public DiContainer Container { get; private set; }
         List<ITickable> tickables;
         List<IDisposable> disposables;
 
         void Awake()
         {
-            Container = new DiContainer();
-            foreach (var i in installers) { i.Container = Container; i.InstallBindings(); }
-            foreach (var i in scriptableObjectInstallers) { i.Container = Container; i.InstallBindings(); }
-            var initializables = Container.ResolveAll<IInitializable>();
-            tickables = Container.ResolveAll<ITickable>();
-            disposables = Container.ResolveAll<IDisposable>();
+            var container = new DiContainer();
+            foreach (var i in installers) { i.Container = container; i.InstallBindings(); }
+            foreach (var i in scriptableObjectInstallers) { i.Container = container; i.InstallBindings(); }
+            var initializables = container.ResolveAll<IInitializable>();
+            tickables = container.ResolveAll<ITickable>();
+            disposables = container.ResolveAll<IDisposable>();
             pending = initializables;
         }
 
