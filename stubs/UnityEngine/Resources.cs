@@ -172,10 +172,11 @@ namespace UnityEngine
             var args = arg.Length == 0 ? new object[0] : new object[] { int.Parse(arg) };
             int dot = head.LastIndexOf('.');
             var target = dot < 0 ? root.transform : root.transform.Find(head.Substring(0, dot));
+            var methodName = head.Substring(dot + 1);
             var ev = owner.components.Select(c => c.GetType().GetField(name)?.GetValue(c)).OfType<Events.UnityEventBase>().First();
             foreach (var c in target.gameObject.components)
             {
-                var method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == head.Substring(dot + 1) && m.GetParameters().Length == args.Length);
+                var method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
                 if (method != null) { ev.calls.Add((c, method, args)); return; }
             }
             throw new ArgumentException("No method " + call + " on " + target.name);

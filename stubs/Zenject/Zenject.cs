@@ -146,6 +146,7 @@ namespace Zenject
     {
         public List<MonoInstaller> installers = new List<MonoInstaller>();
         public List<ScriptableObjectInstaller> scriptableObjectInstallers = new List<ScriptableObjectInstaller>();
+        List<IInitializable> pending;
         List<ITickable> tickables;
         List<IDisposable> disposables;
 
@@ -154,13 +155,11 @@ namespace Zenject
             var container = new DiContainer();
             foreach (var i in installers) { i.Container = container; i.InstallBindings(); }
             foreach (var i in scriptableObjectInstallers) { i.Container = container; i.InstallBindings(); }
-            var initializables = container.ResolveAll<IInitializable>();
+            pending = container.ResolveAll<IInitializable>();
             tickables = container.ResolveAll<ITickable>();
             disposables = container.ResolveAll<IDisposable>();
-            pending = initializables;
         }
 
-        List<IInitializable> pending;
         void Start() { foreach (var i in pending) i.Initialize(); }
         void Update() { foreach (var t in tickables) t.Tick(); }
         void OnDestroy() { foreach (var d in disposables) d.Dispose(); }
