@@ -29,10 +29,10 @@ public class ButtonOnline : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The saved value holds only a clock time, so ParseExact places it on today's date. Time
-        // saved earlier is then added on.
+        // The saved value holds the date with the clock time, so a session past midnight still
+        // counts up. Time saved earlier is then added on.
         onlineTime = DateTime.Now -
-                     DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "HH:mm:ss",
+                     DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "yyyy-MM-dd HH:mm:ss",
                          CultureInfo.CurrentCulture);
         saveOnlineTime = TimeSpan.Parse(PlayerPrefs.GetString("saveOnlineTime"));
         onlineTime = onlineTime.Add(saveOnlineTime);

@@ -333,6 +333,12 @@ public class HubRewardTests
         PlayerPrefs.SetString("saveOnlineTime", "00:07:00");
         Host.Step();
         Assert.Equal("00:00:00", Game.Find<Text>("TimeText").text);
+
+        // Started yesterday at 23:58 and still playing after midnight.
+        PlayerPrefs.SetString("saveOnlineTime", "00:00:00");
+        PlayerPrefs.SetString("OnlineTime", DateTime.Today.AddMinutes(-2).ToString("yyyy-MM-dd HH:mm:ss"));
+        Host.Step();
+        Assert.InRange(TimeSpan.Parse(Game.Find<Text>("TimeText").text), TimeSpan.Zero, TimeSpan.FromMinutes(3));
     }
 
     [Fact]

@@ -288,11 +288,13 @@ public class PushSquaresTests
     {
         Open();
         PlayerPrefs.SetString("saveOnlineTime", "00:10:00");
-        PlayerPrefs.SetString("OnlineTime", DateTime.Now.AddMinutes(-3).ToString("HH:mm:ss"));
+        // Resumed yesterday at 23:58, paused after midnight.
+        PlayerPrefs.SetString("OnlineTime", DateTime.Today.AddMinutes(-2).ToString("yyyy-MM-dd HH:mm:ss"));
+        double sinceMidnight = (DateTime.Now - DateTime.Today).TotalSeconds;
         Host.SendToAll("OnApplicationPause", true);
-        Assert.InRange(TimeSpan.Parse(PlayerPrefs.GetString("saveOnlineTime")).TotalSeconds, 779, 782);
+        Assert.InRange(TimeSpan.Parse(PlayerPrefs.GetString("saveOnlineTime")).TotalSeconds, 720 + sinceMidnight - 1, 720 + sinceMidnight + 2);
         Host.SendToAll("OnApplicationPause", false);
-        Assert.InRange((DateTime.Now - DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "HH:mm:ss", CultureInfo.CurrentCulture)).TotalSeconds, -1, 2);
+        Assert.InRange((DateTime.Now - DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture)).TotalSeconds, -1, 2);
     }
 
     [Fact]

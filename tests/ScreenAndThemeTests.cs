@@ -262,7 +262,7 @@ public class DrawLinesTests
         area.AddComponent<BlackArea>();
         BlackArea.Show();
         BlackArea.Hide();
-        Assert.Equal(new[] { "trigger Running", "bool Running=False" }, Animator.Calls.Skip(Animator.Calls.Count - 2).Select(c => c.call));
+        Assert.Equal(new[] { "bool Running=True", "bool Running=False" }, Animator.Calls.Skip(Animator.Calls.Count - 2).Select(c => c.call));
     }
 
     [Fact]

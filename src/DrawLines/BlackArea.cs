@@ -37,7 +37,7 @@ namespace DrawLines
 			}
 
             //ব্ল্যাক এরিয়াকে up করতে
-            blackAreaAnimator.SetTrigger("Running");
+            blackAreaAnimator.SetBool("Running", true);
 		}
 
 		//এপ্লিকেশনের মাঝে ব্ল্যাক এরিয়াকে হাইড করতে

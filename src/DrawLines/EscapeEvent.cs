@@ -54,7 +54,7 @@ namespace DrawLines
                 return;
             }
             // 进入场景
-            if (!string.IsNullOrEmpty(this.sceneName))
+            if (!string.IsNullOrEmpty(this.sceneName) && async == null)
             {
                 // The coroutine is started by name, so renaming LoadSceneAsync breaks this
                 // silently at runtime.
@@ -66,7 +66,6 @@ namespace DrawLines
             if (!string.IsNullOrEmpty(this.sceneName))
             {
                 async = Application.LoadLevelAsync(this.sceneName);
-                // Pressing escape again while loading starts a second coroutine and a second load.
                 while (!async.isDone)
                     yield return 0;
             }

@@ -142,9 +142,9 @@ namespace Hexa_Puzzle
 				// matches.
 				string dateNow = System.DateTime.Now.ToString ("yyyyMMdd");
 				string FirstRegisterDate = PlayerPrefs.GetString ("FirstRegisterDate");
-				// ButtonOnline counts from these: the clock time of this start, and once a day a
+				// ButtonOnline counts from these: the date and time of this start, and once a day a
 				// cleared online time with all three rewards claimable again.
-				PlayerPrefs.SetString ("OnlineTime", System.DateTime.Now.ToString ("HH:mm:ss"));
+				PlayerPrefs.SetString ("OnlineTime", System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss"));
 				if (PlayerPrefs.GetString ("OnlineDate") != dateNow) {
 					PlayerPrefs.SetString ("OnlineDate", dateNow);
 					PlayerPrefs.SetString ("saveOnlineTime", "00:00:00");

@@ -70,9 +70,9 @@ namespace PushSquares
             {
                 /* Pausing */
                 Debug.Log("On Application Pause");
-                // Only a clock time is stored, so a session across midnight is measured against
-                // today's date and gives a negative span.
-                ButtonOnline.onlineTime = System.DateTime.Now - System.DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "HH:mm:ss", CultureInfo.CurrentCulture);
+                // The date is stored with the clock time, so a session across midnight still
+                // gives a positive span.
+                ButtonOnline.onlineTime = System.DateTime.Now - System.DateTime.ParseExact(PlayerPrefs.GetString("OnlineTime"), "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture);
                 // Both TimeSpan.Parse and ParseExact throw if these keys are unset or malformed,
                 // so they must be written before the first pause.
                 TimeSpan saveOnline = TimeSpan.Parse(PlayerPrefs.GetString("saveOnlineTime"));               
@@ -87,7 +87,7 @@ namespace PushSquares
             else
             {
                 // Becomes the start point that the next pause measures from.
-                PlayerPrefs.SetString("OnlineTime", System.DateTime.Now.ToString("HH:mm:ss"));
+                PlayerPrefs.SetString("OnlineTime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 /* Resuming */
             }
         }

@@ -511,16 +511,17 @@ namespace Sudoku
 
             
 
-            // Listeners are added on every call, so showing the tutorial again stacks duplicate
-            // handlers.
             Button step_btn_01 = tutorialPanel.Find("Step_btn_01").GetComponent<Button>();
+            step_btn_01.onClick.RemoveListener(TutorialStep_btn_01OnClick);
             step_btn_01.onClick.AddListener(TutorialStep_btn_01OnClick);
 
             Button step_btn_02 = tutorialPanel.Find("Step_btn_02").GetComponent<Button>();
+            step_btn_02.onClick.RemoveListener(TutorialStep_btn_02OnClick);
             step_btn_02.onClick.AddListener(TutorialStep_btn_02OnClick);
 
             Transform Step_panel_03 = tutorialPanel.Find("Step_panel_03");
 
+            Step_panel_03.Find("Step_btn_03").GetComponent<Button>().onClick.RemoveListener(TutorialStep_btn_03OnClick);
             Step_panel_03.Find("Step_btn_03").GetComponent<Button>().onClick.AddListener(TutorialStep_btn_03OnClick);
 
             step_btn_01.gameObject.SetActive(false);

@@ -702,12 +702,15 @@ namespace Sudoku
             facade.PauseTimer();
 
             Button step_btn_01 = tutorialPanel.Find("Step_btn_01").GetComponent<Button>();
+            step_btn_01.onClick.RemoveListener(TutorialStep_btn_01OnClick);
             step_btn_01.onClick.AddListener(TutorialStep_btn_01OnClick);
 
             Button step_btn_02 = tutorialPanel.Find("Step_btn_02").GetComponent<Button>();
+            step_btn_02.onClick.RemoveListener(TutorialStep_btn_02OnClick);
             step_btn_02.onClick.AddListener(TutorialStep_btn_02OnClick);
 
             Transform step_panel_03 = tutorialPanel.Find("Step_panel_03");
+            step_panel_03.Find("Step_btn_03").GetComponent<Button>().onClick.RemoveListener(TutorialStep_btn_03OnClick);
             step_panel_03.Find("Step_btn_03").GetComponent<Button>().onClick.AddListener(TutorialStep_btn_03OnClick);
 
             // All steps start hidden. The coroutine reveals them one at a time.

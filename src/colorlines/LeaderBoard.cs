@@ -35,6 +35,7 @@ namespace colorlines
 		private bool lastMouseOn;
 		private bool isTouchDraging;
 		private bool clickCleared = true;
+		private bool goingBack;
 		private float lastXPos = -1;
 		private float lastYPos = -1;
 
@@ -118,7 +119,7 @@ namespace colorlines
 			}
 			
 			public void OnException(Exception e) {            
-				Debug.Log("UpdateAllTableCallBack Exception : " + e);
+				Debug.Log("UpdateTodayTableCallBack Exception : " + e);
 			}
 			
 			/// <summary>
@@ -254,6 +255,11 @@ namespace colorlines
 				
 				if(hit){
 					if(hit.transform.gameObject.name == "btnBack"){
+						// A held finger hits the button every frame: only the first hit goes back.
+						if (goingBack) {
+							return;
+						}
+						goingBack = true;
 						btnBack.GetComponent<Animator>().Play("BackButtonClicked");
 						this.StartCoroutine(GoBack());
 					} else if (hit.transform.gameObject.name == "TodayTab") {

@@ -19,6 +19,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { InvokeCalls(); foreach (var l in listeners.ToArray()) l(); }
     }
 
