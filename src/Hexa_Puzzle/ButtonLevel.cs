@@ -26,7 +26,7 @@ namespace Hexa_Puzzle
 
             if (popStar.Config.SharedConfig.IsDebug)
             {
-                unlockLevel = 60;
+                unlockLevel = Const.MAX_LEVEL;
             }
                 
             
@@ -37,7 +37,7 @@ namespace Hexa_Puzzle
 
             if (level > unlockLevel)
             {
-                levelText.GetComponent<Text>().color = new Color32(141, 112, 42, 255);
+                levelText.color = new Color32(141, 112, 42, 255);
                 GetComponent<Button>().interactable = false;
             }
         }

@@ -23,7 +23,7 @@ namespace Hexa_Puzzle
         /// </summary>
         void Update()
         {
-            playerlevel.GetComponent<Text>().text = PlayerPrefs.GetInt("playerlevel").ToString();
+            playerlevel.text = PlayerPrefs.GetInt("playerlevel").ToString();
         }
 
         public void OnReplayClick()
