@@ -63,7 +63,7 @@ namespace colorlines
 			//Local Table
 			for (int i=0;i<30;i++) {
 				
-				GameObject lbItemClone = (GameObject) NGUITools.AddChild(localTable.gameObject, lbItem);
+				GameObject lbItemClone = NGUITools.AddChild(localTable.gameObject, lbItem);
 				LeaderBoardItem lbitem = lbItemClone.GetComponent<LeaderBoardItem>();
 				if(PlayerPrefs.HasKey("Score"+(i+1))){
 					int sc = PlayerPrefs.GetInt("Score"+(i+1));
@@ -98,7 +98,7 @@ namespace colorlines
 				foreach (Game.Score scoreObj in lstScore) {  
 					itemIndex++;
 					
-					GameObject lbItemClone = (GameObject) NGUITools.AddChild(todayTable.gameObject, lbItem);
+					GameObject lbItemClone = NGUITools.AddChild(todayTable.gameObject, lbItem);
 					LeaderBoardItem lbitem = lbItemClone.GetComponent<LeaderBoardItem>();
 					lbitem.scoreString = scoreObj.GetValue().ToString();
 					lbitem.usernameString = itemIndex.ToString() +"."+ UnicodeToString(scoreObj.GetUserName());
@@ -108,7 +108,7 @@ namespace colorlines
 				if(lstScore.Count < 10){
 					itemIndex = lstScore.Count;
 					for (;itemIndex<10;itemIndex++) {
-						GameObject lbItemClone = (GameObject) NGUITools.AddChild(todayTable.gameObject, lbItem);
+						GameObject lbItemClone = NGUITools.AddChild(todayTable.gameObject, lbItem);
 						LeaderBoardItem lbitem = lbItemClone.GetComponent<LeaderBoardItem>();
 						lbitem.scoreString = "0";
 						lbitem.usernameString = (itemIndex+1).ToString()+".None";
@@ -134,8 +134,7 @@ namespace colorlines
 				int len =srcText.Length/4;
 				for (int i = 0; i <= len - 1; i++)
 				{
-					string str = "";
-					str = src.Substring(0, 4);
+					string str = src.Substring(0, 4);
 					src = src.Substring(4);
 					byte[] bytes = new byte[2];
 					bytes[1]=byte.Parse(int.Parse(str.Substring(0,2),NumberStyles.HexNumber).ToString());
@@ -159,7 +158,7 @@ namespace colorlines
 				foreach (Game.Score scoreObj in lstScore) {  
 					itemIndex++;
 					
-					GameObject lbItemClone = (GameObject) NGUITools.AddChild(allTable.gameObject, lbItem);
+					GameObject lbItemClone = NGUITools.AddChild(allTable.gameObject, lbItem);
 					LeaderBoardItem lbitem = lbItemClone.GetComponent<LeaderBoardItem>();
 					lbitem.scoreString = scoreObj.GetValue().ToString();
 					lbitem.usernameString = itemIndex.ToString() +"."+ UnicodeToString(scoreObj.GetUserName());
@@ -179,8 +178,7 @@ namespace colorlines
 				int len =srcText.Length/4;
 				for (int i = 0; i <= len - 1; i++)
 				{
-					string str = "";
-					str = src.Substring(0, 4);
+					string str = src.Substring(0, 4);
 					src = src.Substring(4);
 					byte[] bytes = new byte[2];
 					bytes[1]=byte.Parse(int.Parse(str.Substring(0,2),NumberStyles.HexNumber).ToString());
