@@ -44,7 +44,7 @@ namespace UnrollBall
             // Only exact shapes are matched, within 0.01: portrait 1280x800 gives 1.6 and
             // 2160x1080 gives 2.0. Header children are found by index, so reordering them moves
             // the wrong elements.
-            if (Mathf.Abs((float)Screen.height / (float)Screen.width - 1.6f) < 0.01)
+            if (Mathf.Abs((float)Screen.height / Screen.width - 1.6f) < 0.01)
             {
                 var header = GameObject.Find("Header");
                 header.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector3(-231, 40, 0);
@@ -53,7 +53,7 @@ namespace UnrollBall
                 header.transform.GetChild(4).transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector3(-48.4f, -1.1f, 0);
                 header.transform.GetChild(4).transform.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector3(86.5f, -1.1f, 0);
             }
-            if (Mathf.Abs((float)Screen.height / (float)Screen.width - 2f) < 0.01)
+            if (Mathf.Abs((float)Screen.height / Screen.width - 2f) < 0.01)
             {
                 var header = GameObject.Find("Header");
                 header.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector3(-181, 40, 0);
@@ -65,7 +65,7 @@ namespace UnrollBall
             }
             // Taller screens such as 2340x1080 (about 2.167) land here. Ratios between 2.01 and
             // 2.165 keep the scene's own layout.
-            if ((float)Screen.height / (float)Screen.width > 2.165f)
+            if ((float)Screen.height / Screen.width > 2.165f)
             {
                 var header = GameObject.Find("Header");
                 header.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector3(-170, 40, 0);
@@ -87,9 +87,8 @@ namespace UnrollBall
         {
             if (!popStar.Config.SharedConfig.Rated)
             {
-                int total = 10;
                 // Range(0, 100) on ints returns 0 to 99, so `total < 10` gives about a 10% chance.
-                total = UnityEngine.Random.Range(0, 100);
+                int total = UnityEngine.Random.Range(0, 100);
                 // The rating prompt appears only past level index 5 and only if the player has not
                 // been asked to buy.
                 if (total < 10&&Prefs.currentLevel>5&&!popStar.Config.SharedConfig.AskBought)
@@ -118,8 +117,8 @@ namespace UnrollBall
                 {
                     // Clearing the last index, NUMLEVEL - 1, unlocks the next world in the same
                     // mode. If NUMLEVEL were 20, finishing level 19 unlocks world + 1.
-                    int nextLevel = Prefs.currentWorld + 1;
-                    Prefs.UnlockWorld(Prefs.currentMode, nextLevel);
+                    int nextWorld = Prefs.currentWorld + 1;
+                    Prefs.UnlockWorld(Prefs.currentMode, nextWorld);
                 }
                 Debug.Log("2");
                 Hexa_Puzzle.FirstSceneController.instance.PlayerLevel();

@@ -16,7 +16,7 @@ namespace UnrollBall
             base.Start();
 
             // Screens taller than 2.1:1 shrink the scroll view to 90%.
-            if ((float)Screen.height / (float)Screen.width > 2.1f)
+            if ((float)Screen.height / Screen.width > 2.1f)
             {
                 GameObject.Find("Scroll View").transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
             }
