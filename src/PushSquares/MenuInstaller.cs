@@ -42,20 +42,20 @@ namespace PushSquares
             // horizontally to 1.16.
             if (Mathf.Abs(Screen.height * 1f / Screen.width -1.6f)<0.01)
             {//нарушения правил соотношения 128/80
-                GameObject.Find("BackGround").transform.GetComponent<Transform>().localScale=new Vector3(1.16f,1.041f,1f);
+                GameObject.Find("BackGround").transform.localScale=new Vector3(1.16f,1.041f,1f);
             }
 
             // A ratio near 2.0, such as 2160x1080, narrows the background width to 0.93.
             if (Mathf.Abs(Screen.height * 1f / Screen.width - 2f) < 0.01)
             {//нарушения правил соотношения 128/80
-                GameObject.Find("BackGround").transform.GetComponent<Transform>().localScale = new Vector3(0.93f, 1.041f, 1f);
+                GameObject.Find("BackGround").transform.localScale = new Vector3(0.93f, 1.041f, 1f);
             }
 
             // Taller screens beyond 2.165, such as 19.5:9 at about 2.17, stretch the background
             // height to 1.15; the checks do not overlap.
             if (Screen.height * 1f / Screen.width>2.165f)
             {//нарушения правил соотношения 128/80
-                GameObject.Find("BackGround").transform.GetComponent<Transform>().localScale = new Vector3(0.97f, 1.15f, 1f);
+                GameObject.Find("BackGround").transform.localScale = new Vector3(0.97f, 1.15f, 1f);
             }
 
 		}
