@@ -36,17 +36,16 @@ public class ButtonOnline : MonoBehaviour
                          CultureInfo.CurrentCulture);
         saveOnlineTime = TimeSpan.Parse(PlayerPrefs.GetString("saveOnlineTime"));
         onlineTime = onlineTime.Add(saveOnlineTime);
-        TimeSpan i1 = times - onlineTime;
+        TimeSpan timeLeft = times - onlineTime;
          // Drops fractional seconds, e.g. 00:04:12.3456789 becomes 00:04:12, so the label shows
          // whole seconds.
-         string d = Regex.Replace(i1.ToString(), @"\.\d+$", string.Empty);
-        i1 = TimeSpan.Parse(d);
+        timeLeft = TimeSpan.Parse(Regex.Replace(timeLeft.ToString(), @"\.\d+$", string.Empty));
         // Held at zero once the target has been passed.
-        if (i1 < new TimeSpan(00, 00, 00))
+        if (timeLeft < new TimeSpan(00, 00, 00))
         {
-            i1 = new TimeSpan(00, 00, 00);
+            timeLeft = new TimeSpan(00, 00, 00);
         }
-        timeText.text = i1.ToString();
+        timeText.text = timeLeft.ToString();
     }
 
 
@@ -88,8 +87,7 @@ public class ButtonOnline : MonoBehaviour
         }
         else
         {
-            string d = Regex.Replace(onlineTime.ToString(), @"\.\d+$", string.Empty);
-            onlineTime = TimeSpan.Parse(d);
+            onlineTime = TimeSpan.Parse(Regex.Replace(onlineTime.ToString(), @"\.\d+$", string.Empty));
             MobileNativePopups.OpenAlertDialog("在线奖励", "游戏在线时长不足，请继续努力!!", "好的", () => { });
         }
     }
