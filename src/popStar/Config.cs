@@ -55,7 +55,7 @@ namespace popStar
         /// <summary>
         /// 评价日期,2017年加的分钟数
         /// </summary>
-        private int rateData = 0;
+        private int rateDate = 0;
 
         /// <summary>
         /// 上次领取金币日期
@@ -195,11 +195,11 @@ namespace popStar
 
         public int RateDate
         {
-            get { return rateData; }
+            get { return rateDate; }
             set
             {
-                rateData = value;
-                PlayerPrefs.SetInt("RateDate", rateData);
+                rateDate = value;
+                PlayerPrefs.SetInt("RateDate", rateDate);
             }
         }
 
@@ -281,9 +281,7 @@ namespace popStar
             PropertyInfo[] p = null;
             try
             {
-                Type t = typeof (Config);
-                object configOb = this;
-                p = t.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+                p = typeof (Config).GetProperties(BindingFlags.Public | BindingFlags.Instance);
                 for (int i = 0; i < p.Length; i++)
                 {
                     // Adding a public int or bool property automatically makes it persisted under
@@ -323,8 +321,7 @@ namespace popStar
                 }
                 // Mode is an enum, so the int/bool loop skips it and it is restored by hand; a
                 // missing key gives 0, the enum's zero value.
-                int mode = PlayerPrefs.GetInt("Mode");
-                this.mode = (GameMode) mode;
+                mode = (GameMode) PlayerPrefs.GetInt("Mode");
 
                 // Written only once per install, so these keep the first-launch date in yyyyMMdd
                 // form, for example "20240115".
