@@ -121,9 +121,7 @@ namespace Hexa_Puzzle
 				MtaService.SetDebugEnable (true);
 				MtaService.SetInstallChannel (popStar.Config.SharedConfig.ChannelString); 
 
-				string appkey = null;
-				appkey = "YOUR_MTA_APP_KEY"; 
-				MtaService.StartStatServiceWithAppKey (appkey);
+				MtaService.StartStatServiceWithAppKey ("YOUR_MTA_APP_KEY");
 				// A null reply falls back to "1" or "31". If an exception is thrown, the fields
 				// keep their start values "0" and "31".
 				try {
