@@ -11,9 +11,7 @@ public class ThemeCameraHandler : MonoBehaviour
     {
         // A stored 0 means dark. The fallback inverts isDarkTheme, so an unset key follows
         // ThemeManager's current theme.
-        var b = (PlayerPrefs.GetInt("isDarkTheme", ThemeManager.instance.isDarkTheme ? 0 : 1) == 0 ? true : false);
-
-        OnThemeChangedEvent(b);
+        OnThemeChangedEvent(PlayerPrefs.GetInt("isDarkTheme", ThemeManager.instance.isDarkTheme ? 0 : 1) == 0);
     }
 
     private void OnEnable()
@@ -51,8 +49,7 @@ public class ThemeSpriteHandler : MonoBehaviour
         ThemeManager.OnThemeChangedEvent += OnThemeChangedEvent;
         // Reapplied on every enable so that a theme change made while this was disabled is picked
         // up.
-        var b = (PlayerPrefs.GetInt("isDarkTheme", ThemeManager.instance.isDarkTheme ? 0 : 1) == 0 ? true : false);
-        OnThemeChangedEvent(b);
+        OnThemeChangedEvent(PlayerPrefs.GetInt("isDarkTheme", ThemeManager.instance.isDarkTheme ? 0 : 1) == 0);
     }
 
     private void OnDisable()
