@@ -43,7 +43,7 @@ public class AdaptationScreen : MonoBehaviour
     {
         // For example, 1920x1080 gives 1.78 and takes the 1.7–1.9 branch, and 2340x1080 gives 2.17
         // and takes the last one.
-        var hw = Screen.height * 1.0f / Screen.width * 1.0f;
+        var hw = Screen.height * 1.0f / Screen.width;
         // All bounds are strict. A ratio at or below 1.55, or exactly 1.7, 1.9 or 2.1, matches no
         // branch and changes nothing.
         if (hw > 1.55f && hw < 1.7f)
@@ -69,7 +69,7 @@ public class AdaptationScreen : MonoBehaviour
 
     void PlayGround()
     {
-        var hw = Screen.height * 1.0f / Screen.width * 1.0f;
+        var hw = Screen.height * 1.0f / Screen.width;
         // Uses the same ratio bands as MainMenu, with the UI camera sized to match the main
         // camera.
         if (hw > 1.55f && hw < 1.7f)

@@ -261,11 +261,11 @@ public class ButtonEliminate : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         // Register and Store log an event rather than a page begin.
         Umeng.Analytics.Event("RegisterPage");
-        GameObject EliminatePanel = (GameObject)Instantiate(Resources.Load("Prefabs/NewRegisterPage"));
-        EliminatePanel.name = "RegisterPage";
-        EliminatePanel.transform.parent = GameObject.Find("Canvas").transform;
-        EliminatePanel.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-        EliminatePanel.transform.localPosition = new Vector3(0, 0, 1f);
+        GameObject registerPanel = (GameObject)Instantiate(Resources.Load("Prefabs/NewRegisterPage"));
+        registerPanel.name = "RegisterPage";
+        registerPanel.transform.parent = GameObject.Find("Canvas").transform;
+        registerPanel.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        registerPanel.transform.localPosition = new Vector3(0, 0, 1f);
     }
 
     public void GoStore()
@@ -280,11 +280,11 @@ public class ButtonEliminate : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
         Umeng.Analytics.Event("StorePage");
-        GameObject EliminatePanel = (GameObject)Instantiate(Resources.Load("Prefabs/StorePage"));
-        EliminatePanel.name = "StorePage";
-        EliminatePanel.transform.parent = GameObject.Find("Canvas").transform;
-        EliminatePanel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-        EliminatePanel.transform.localPosition = new Vector3(0, 0, 1f);
+        GameObject storePanel = (GameObject)Instantiate(Resources.Load("Prefabs/StorePage"));
+        storePanel.name = "StorePage";
+        storePanel.transform.parent = GameObject.Find("Canvas").transform;
+        storePanel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+        storePanel.transform.localPosition = new Vector3(0, 0, 1f);
     }
     /// <summary>
     /// This sets the shared statics gameName, level and count before the check. UnLockGameButon and
@@ -488,13 +488,13 @@ public class ButtonEliminate : MonoBehaviour
     }
     void UnLockGameButon()
     {
-        GameObject EliminatePanel = (GameObject)Instantiate(Resources.Load("Prefabs/UnLockGame"));
-        EliminatePanel.name = "UnLockGame";
-        EliminatePanel.transform.parent = GameObject.Find("Canvas").transform;
+        GameObject unlockPanel = (GameObject)Instantiate(Resources.Load("Prefabs/UnLockGame"));
+        unlockPanel.name = "UnLockGame";
+        unlockPanel.transform.parent = GameObject.Find("Canvas").transform;
         // The message text comes from the statics set by the last Go* call.
-        EliminatePanel.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "需要" +level + "级或花费"+ count + "金币才能解锁" + gameName;
-        EliminatePanel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-        EliminatePanel.transform.localPosition = new Vector3(0, 0, 1f);
+        unlockPanel.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "需要" +level + "级或花费"+ count + "金币才能解锁" + gameName;
+        unlockPanel.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+        unlockPanel.transform.localPosition = new Vector3(0, 0, 1f);
     }
     public void goBack()
     {
