@@ -41,8 +41,7 @@ namespace colorlines
 				PlayerPrefs.Save ();
 			}
 
-			GameObject o = GameObject.Find ("PlayerName");
-			playerNameText = o.GetComponent<InputField> ();
+			playerNameText = GameObject.Find ("PlayerName").GetComponent<InputField> ();
 			InputField.SubmitEvent se=new InputField.SubmitEvent();
 			se.AddListener (PlayerNameChanged);
 			playerNameText.onEndEdit = se;
